@@ -1,0 +1,2 @@
+public delegate void LivesIncremented();
+public delegate void CoinsIncremented();

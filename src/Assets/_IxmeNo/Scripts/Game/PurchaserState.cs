@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class PurchaserState {
+    public static bool IsInitialised { get; set; }
+}
