@@ -1,8 +1,7 @@
 using UnityEngine;
 using IxmeNo.Event;
-using IxmeNo.Utilities;
+using JLabs.Utilities;
 
-public delegate void LivesIncremented();
 public class LivesManager : MonoBehaviour 
 {
 	public bool isLivesTest;

@@ -1,2 +1,4 @@
+namespace IxmeNo.Event;
+
 public delegate void LivesIncremented();
 public delegate void CoinsIncremented();

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using IxmeNo.Event;
 
 public class CanvasShopController : MonoBehaviour {
 

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 public class PromoController : MonoBehaviour
 {
-    private JLabsWeb _web;
+    private IxmeNoWeb _web;
     public InputField inputCode;
     public Button btnSubmit;
     public Text txtTitle;
@@ -13,7 +13,7 @@ public class PromoController : MonoBehaviour
 
     void Start()
     {
-        _web = gameObject.GetComponent<JLabsWeb>();
+        _web = gameObject.GetComponent<IxmeNoWeb>();
         GetHash();
     }
 

@@ -26,7 +26,8 @@ public class AnalyticsManager
 
     public void OpenShop()
     {
-
+        _dic.Clear();
+        SendAnalyticData(AnalyticsEvents.OpenShop);
     }
 
     public void WatchAd()

@@ -1,5 +1,4 @@
 using UnityEngine;
-public enum SwipeDirection { Idle, Left, Right, Up, Down};
 
 public class InputController {
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-
-public delegate void CoinsIncremented();
+using IxmeNo.Event;
 
 public class CoinCanvasController : MonoBehaviour {
     public Text txtCurrentCoins;

@@ -62,17 +62,17 @@ public class IxmeNoWeb : MonoBehaviour {
                     Product = byte.Parse(strs[2])
                 };
 
-                if (r.Status == (byte)PromoStatus.Success) {
+                if (r.Status == (byte)Status.Good) {
                     _ccc.OnRedeemCoins(r.Quantity);
                     txtResult.text = "Code accepted, you are rewarded 25 coins :)";
                     txtResult.color = Color.green;
-                } else if (r.Status == (byte)PromoStatus.Redeemed) {
+                } else if (r.Status == (byte)Status.Redeemed) {
                     txtResult.text = "Sorry, that code has already been redeemed";
                     txtResult.color = Color.red;
-                } else if (r.Status == (byte)PromoStatus.Invalid) {
+                } else if (r.Status == (byte)Status.Bogus) {
                     txtResult.text = "Sorry, we don't recognise that code.";
                     txtResult.color = Color.red;
-                } else if (r.Status == (byte)PromoStatus.Incompatible) {
+                } else if (r.Status == (byte)Status.NotSupported) {
                     txtResult.text = "ERROR: Either this game, or this version of the game doesn't support that code. Please update to the lastest version and try again.";
                     txtResult.color = Color.red;
                 }
