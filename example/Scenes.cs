@@ -14,6 +14,7 @@ public static class Scenes {
         JLabs.Web.WebServices.ServerUrl = Server + "/api/analytics";
         Player.scenes[0] = Splash;
         Player.scenes[1] = MainMenu;
+        Player.scenes[5] = LevelEditor;
     }
 
     static void Splash() {
@@ -44,6 +45,64 @@ public static class Scenes {
         signUp.signupText = Label("TxtFreeCoins", "", signUp.gameObject);
         Art("Paddle", "paddle").gameObject.AddComponent<PaddleController>();
         Music("MusicManager", "menu_music").AddComponent<MusicManager>();
+    }
+
+    static void LevelEditor() {
+        MainCamera();
+        GameController game = Make("GameController", null, "GameController").AddComponent<GameController>();
+        game.isLevelEditor = true;
+        Wire(game);
+        LevelEditor editor = game.gameObject.AddComponent<LevelEditor>();
+        editor.objectPrefabs = LevelPrefabs();
+        editor.inputField = Make("LevelNumber").AddComponent<InputField>();
+        editor.ddlLevel = Make("Levels").AddComponent<Dropdown>();
+        Press("SaveLevel");
+        Press("LoadLevel");
+    }
+
+    // what the game and the level editor share of GameController's fields
+    static void Wire(GameController game) {
+        game.canvas = Make("CanvasEndLevel").AddComponent<Canvas>();
+        game.ball = Player.Prefab("Ball");
+        game.ball.tag = "Ball";
+        game.ball.AddComponent<SpriteRenderer>().sprite = Blank("ball");
+        game.ball.AddComponent<Collider2D>();
+        BallController ball = game.ball.AddComponent<BallController>();
+        ball.leftBound = -3.5f;
+        ball.rightBound = 3.5f;
+        ball.ballFinishedThreshold = 0.1f;
+        game.ballStartPos = new Vector2(-2.5f, 4.5f);
+        game.ballFilled = Blank("ball_filled");
+        game.ballGrey = Blank("ball_grey");
+        game.lives = new GameObject[5];
+        for (int i = 0; i < 5; i++) {
+            game.lives[i] = Art("BallIcon" + (i + 1), "ball_filled").gameObject;
+            game.lives[i].transform.position = new Vector3(-3 + 0.5f * i, 6, 0);
+            game.lives[i].GetComponent<SpriteRenderer>().sprite = game.ballFilled;
+        }
+    }
+
+    // the level objects, tagged as LevelEditor saves and loads them
+    static GameObject[] LevelPrefabs() {
+        GameObject bouncy = Prefab("BouncyBlock");
+        bouncy.AddComponent<BouncyBlockController>();
+        GameObject brick = Prefab("Brick");
+        GameObject brittle = Prefab("BrittleBrick");
+        brittle.AddComponent<BoxCollider2D>();
+        brittle.AddComponent<AudioSource>().clip = new AudioClip { name = "crack" };
+        brittle.AddComponent<BrittleBrickController>().fadeAmount = 0.5f;
+        GameObject target = Prefab("Target");
+        target.AddComponent<Animator>();
+        target.AddComponent<AudioSource>().clip = new AudioClip { name = "ding" };
+        target.AddComponent<TargetController>();
+        return new[] { bouncy, brick, brittle, target };
+    }
+
+    static GameObject Prefab(string name) {
+        GameObject prefab = Player.Prefab(name);
+        prefab.tag = name;
+        prefab.AddComponent<SpriteRenderer>().sprite = Blank(name);
+        return prefab;
     }
 
     static GameObject Make(string name, GameObject parent = null, string tag = "Untagged") {
