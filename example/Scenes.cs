@@ -14,6 +14,7 @@ public static class Scenes {
         JLabs.Web.WebServices.ServerUrl = Server + "/api/analytics";
         Player.scenes[0] = Splash;
         Player.scenes[1] = MainMenu;
+        Player.scenes[2] = Game;
         Player.scenes[5] = LevelEditor;
     }
 
@@ -45,6 +46,86 @@ public static class Scenes {
         signUp.signupText = Label("TxtFreeCoins", "", signUp.gameObject);
         Art("Paddle", "paddle").gameObject.AddComponent<PaddleController>();
         Music("MusicManager", "menu_music").AddComponent<MusicManager>();
+    }
+
+    static void Game() {
+        MainCamera();
+        GameObject gc = Make("GameController", null, "GameController");
+        GameController game = gc.AddComponent<GameController>();
+        Wire(game);
+        LevelManager levels = Make("LevelManager").AddComponent<LevelManager>();
+        levels.mainImage = Make("Background").AddComponent<Image>();
+        levels.bckIMages = new[] { Blank("bg1"), Blank("bg2"), Blank("bg3"), Blank("bg4") };
+        MainGameMusicManager music = Music("MainGameMusicManager", null).AddComponent<MainGameMusicManager>();
+        music.clip1 = new AudioClip { name = "game_music1" };
+        music.clip2 = new AudioClip { name = "game_music2" };
+        music.clip3 = new AudioClip { name = "game_music3" };
+        game.paddle = Art("Paddle", "paddle").gameObject;
+        game.paddle.transform.position = new Vector3(0, -3.5f, 0);
+        game.paddle.AddComponent<PaddleController>();
+        game.btnPipe = Press("Pipe").GetComponent<Button>();
+        game.btnPipe.transform.position = new Vector3(0, 5, 0);
+        Cat("Cat1", 1, "Whiskers", "Cat");
+        Cat("Cat2", 2, "Tiger", "Cat");
+        Make("PanelCats", null, "PanelCatsController").AddComponent<Animator>().gameObject.AddComponent<PanelCatsController>();
+
+        // the end of a level: the panel with its buttons, and the level's cat with its fish
+        game.panelEndMenu = Make("PanelEndMenu", game.canvas.gameObject);
+        game.btnNextLevel = Press("Next", game.panelEndMenu).GetComponent<Button>();
+        Label("TxtNext", "Next Level", game.btnNextLevel.gameObject);
+        game.btnRetryLevel = Press("Retry", game.panelEndMenu).GetComponent<Button>();
+        game.txtRetry = Label("TxtRetry", "Retry Level", game.btnRetryLevel.gameObject);
+        game.btnSkipLevel = Press("Skip", game.panelEndMenu).GetComponent<Button>();
+        game.txtSkips = Label("TxtSkips", "", game.btnSkipLevel.gameObject);
+        Press("MainMenu", game.panelEndMenu);
+        CatPanelController catPanel = gc.AddComponent<CatPanelController>();
+        catPanel.parentPanel = Make("PanelCat", game.canvas.gameObject);
+        catPanel.fishText = Label("TxtFish", "", catPanel.parentPanel);
+        game.canvasCompletedGame = Make("CanvasCompletedGame").AddComponent<Canvas>();
+        Label("TxtCompleted", "You have completed the game!", game.canvasCompletedGame.gameObject);
+        Press("RestartSave", game.canvasCompletedGame.gameObject);
+        Press("RestartErase", game.canvasCompletedGame.gameObject);
+        GameObject fader = Make("CanvasFader", null, "CanvasFader");
+        fader.AddComponent<Animator>().events["GameOver"] = "OnNextLevel";
+        fader.AddComponent<SceneLoader>();
+
+        GameObject canvasLives = Make("CanvasLives");
+        canvasLives.AddComponent<AudioSource>().clip = new AudioClip { name = "life" };
+        canvasLives.AddComponent<LivesManager>();
+        CanvasLivesController lives = canvasLives.AddComponent<CanvasLivesController>();
+        lives.txtLivesCount = Label("TxtLives", "", canvasLives);
+        lives.txtLivesReplenishCountdown = Label("TxtCountdown", "", canvasLives);
+        Coins();
+        CanvasShopController shop = Make("CanvasShop").AddComponent<CanvasShopController>();
+        Press("OpenShop", shop.gameObject);
+        shop.panelShop = Make("PanelShop", shop.gameObject);
+        shop.btnBuyLife = Press("BuyLife", shop.panelShop).GetComponent<Button>();
+        shop.txtBuyLife = Label("TxtBuyLife", "Buy 1 Life", shop.btnBuyLife.gameObject);
+        shop.btnBuyBall = Press("BuyBall", shop.panelShop).GetComponent<Button>();
+        shop.txtBuyBall = Label("TxtBuyBall", "Buy Ball Slot", shop.btnBuyBall.gameObject);
+        Press("CloseShop", shop.panelShop);
+        shop.panelShop.SetActive(false);
+
+        gc.AddComponent<LevelEditor>().objectPrefabs = LevelPrefabs();
+        TutorialController tutorial = gc.AddComponent<TutorialController>();
+        tutorial.tutorialCanvas = Make("CanvasTutorial");
+        tutorial.handImage = Picture("Hand", "hand", tutorial.tutorialCanvas);
+        tutorial.handImage.rectTransform.anchoredPosition = new Vector2(150, 300);
+        tutorial.tappingImage = Picture("Tapping", "tapping", tutorial.tutorialCanvas);
+        tutorial.tappingUpImage = Picture("TappingUp", "tapping_up", tutorial.tutorialCanvas);
+        tutorial.pnlTutorial = Make("PanelTutorial", tutorial.tutorialCanvas);
+        tutorial.txtSwipe = Label("TxtSwipe", "Swipe to turn the paddle", tutorial.pnlTutorial);
+        tutorial.txtTap = Label("TxtTap", "Tap the pipe to drop a ball", tutorial.pnlTutorial);
+        tutorial.btnClose = Press("Close", tutorial.pnlTutorial).GetComponent<Button>();
+        tutorial.btnDisableTutorial = Press("DisableTutorial", tutorial.pnlTutorial).GetComponent<Button>();
+        tutorial.goPaggle = game.paddle;
+        tutorial.goPipe = game.btnPipe.gameObject;
+        tutorial.swipeInitPosX = 100;
+        tutorial.swipeEndPosx = 620;
+        tutorial.moveEndYPos = 900;
+        tutorial.swipeSpeed = 400;
+        tutorial.tapFlashSpeed = 0.25f;
+        tutorial.tapFlashCount = 8;
     }
 
     static void LevelEditor() {
@@ -103,6 +184,30 @@ public static class Scenes {
         prefab.tag = name;
         prefab.AddComponent<SpriteRenderer>().sprite = Blank(name);
         return prefab;
+    }
+
+    static GameObject Cat(string name, int id, string catName, string tag = "Untagged") {
+        SpriteRenderer art = Art(name, "cat" + id + "_locked", null, tag);
+        Cat cat = art.gameObject.AddComponent<Cat>();
+        cat.catID = id;
+        cat.catName = catName;
+        cat.lockedSprite = art.sprite;
+        cat.ownedSprite = Blank("cat" + id + "_owned");
+        cat.sadSprite = Blank("cat" + id + "_sad");
+        cat._sr = art;
+        return cat.gameObject;
+    }
+
+    static void Coins() {
+        GameObject canvasCoins = Make("CanvasCoins");
+        canvasCoins.AddComponent<AudioSource>().clip = new AudioClip { name = "coins" };
+        canvasCoins.AddComponent<CoinCanvasController>().txtCurrentCoins = Label("TxtCoins", "", canvasCoins);
+    }
+
+    static Image Picture(string name, string sprite, GameObject parent) {
+        Image image = Make(name, parent).AddComponent<Image>();
+        image.sprite = Blank(sprite);
+        return image;
     }
 
     static GameObject Make(string name, GameObject parent = null, string tag = "Untagged") {

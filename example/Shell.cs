@@ -146,7 +146,8 @@ public static class Shell {
             case InputField f: return "input " + name + ": \"" + f.text + "\"";
             case Dropdown d: return "dropdown " + name + ": " + string.Join(" ", d.options.Select((o, i) => i == d.value ? "[" + o.text + "]" : o.text));
             case Button b: return "button " + name + (b.enabled ? "" : " (disabled)");
-            case Image i when i.sprite != null: return "image " + name + ": " + i.sprite.name + Tint(i.color);
+            case Image i when i.sprite != null:
+                return "image " + name + ": " + i.sprite.name + (i.transform.position.x != 0 || i.transform.position.y != 0 ? " at " + (Vector2)i.transform.position : "") + Tint(i.color);
             case SpriteRenderer r when r.sprite != null:
                 Transform at = r.transform;
                 return "sprite " + name + ": " + r.sprite.name + " at " + (Vector2)at.position

@@ -109,6 +109,7 @@ public class TutorialController : MonoBehaviour {
 
 	public void CloseTutorial(){
 		_animStage = AnimationStage.Stopped;
+		runTutorial = false;
 		StopTutorial ();
 	}
 	void RunHandTapping(){
