@@ -106,6 +106,20 @@ public static class Scenes {
         Press("CloseShop", shop.panelShop);
         shop.panelShop.SetActive(false);
 
+        GameObject canvasIAP = Make("CanvasIAP");
+        CanvasIAPController store = canvasIAP.AddComponent<CanvasIAPController>();
+        Press("OpenIAP", canvasIAP);
+        store.panelIAP = Make("PanelIAP", canvasIAP);
+        store.txtBuyCoins1 = Label("TxtBuyCoins1", "", Press("BuyCoins1", store.panelIAP));
+        store.txtBuyCoins2 = Label("TxtBuyCoins2", "", Press("BuyCoins2", store.panelIAP));
+        store.txtBuyCoins3 = Label("TxtBuyCoins3", "", Press("BuyCoins3", store.panelIAP));
+        store.txtWatchAd = Label("TxtWatchAd", "", Press("WatchAd", store.panelIAP));
+        store.debugText = Label("TxtDebug", "", store.panelIAP);
+        Press("CloseIAP", store.panelIAP);
+        store.panelIAP.SetActive(false);
+        canvasIAP.AddComponent<Purchaser>().txtDebug = store.debugText;
+        canvasIAP.AddComponent<AdManager>().txtDebug = store.debugText;
+
         gc.AddComponent<LevelEditor>().objectPrefabs = LevelPrefabs();
         TutorialController tutorial = gc.AddComponent<TutorialController>();
         tutorial.tutorialCanvas = Make("CanvasTutorial");

@@ -116,7 +116,7 @@ namespace UnityEngine.Advertisements {
         public static bool IsReady(string placementId) { return true; }
 
         public static void Show(string placementId, ShowOptions options) {
-            Debug.Log("[ad] " + placementId + " watched to the end");
+            Console.WriteLine("[ad] " + placementId + " watched to the end");
             options.resultCallback?.Invoke(ShowResult.Finished);
         }
     }
