@@ -15,6 +15,8 @@ public static class Scenes {
         Player.scenes[0] = Splash;
         Player.scenes[1] = MainMenu;
         Player.scenes[2] = Game;
+        Player.scenes[3] = MyCats;
+        Player.scenes[4] = Promo;
         Player.scenes[5] = LevelEditor;
     }
 
@@ -140,6 +142,31 @@ public static class Scenes {
         tutorial.swipeSpeed = 400;
         tutorial.tapFlashSpeed = 0.25f;
         tutorial.tapFlashCount = 8;
+    }
+
+    static void MyCats() {
+        MainCamera();
+        MyCatsController myCats = Make("MyCats").AddComponent<MyCatsController>();
+        myCats.cats = new[] { Cat("Cat1", 1, "Whiskers"), Cat("Cat2", 2, "Tiger") };
+        myCats.catNames = new[] { Label("TxtCat1", "", myCats.cats[0]), Label("TxtCat2", "", myCats.cats[1]) };
+        Press("Back");
+    }
+
+    static void Promo() {
+        MainCamera();
+        GameObject promo = Make("Promo");
+        IxmeNoWeb web = promo.AddComponent<IxmeNoWeb>();
+        web.promoVersion = 2;
+        web.promo_url = Server + "/api/promo";
+        web.txtResult = Label("TxtResult", "");
+        PromoController controller = promo.AddComponent<PromoController>();
+        controller.txtTitle = Label("TxtTitle", "Promo Codes");
+        controller.txtTwo = Label("TxtTwo", "Enter your code to earn coins");
+        controller.inputCode = Make("InputCode").AddComponent<InputField>();
+        controller.btnSubmit = Press("Submit").GetComponent<Button>();
+        Press("Website");
+        Press("Back");
+        Coins();
     }
 
     static void LevelEditor() {

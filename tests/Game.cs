@@ -13,11 +13,12 @@ public abstract class Game : IDisposable {
 
     protected Game() {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", save);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         GameState._gs = new GameSettings();
         shown = Shell.Start();
     }
 
-    public void Dispose() { Directory.Delete(save, true); }
+    public virtual void Dispose() { Directory.Delete(save, true); }
 
     protected string Run(params string[] commands) {
         foreach (string command in commands) {
@@ -31,6 +32,12 @@ public abstract class Game : IDisposable {
         var state = new GameState();
         state.Load();
         return state;
+    }
+
+    protected static void Change(Action<GameState> change) {
+        GameState state = Saved();
+        change(state);
+        state.Save();
     }
 
     protected static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }

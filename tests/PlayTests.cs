@@ -5,12 +5,6 @@ using Xunit;
 public class PlayTests : Game {
     void Lose() { Run("call GameController OnAddNewBall", "call GameController OnAddNewBall", "call GameController OnAddNewBall", "out"); }
 
-    void Change(Action<GameState> change) {
-        GameState state = Saved();
-        change(state);
-        state.Save();
-    }
-
     [Fact]
     public void ALevelComesWithItsObjectsAndBackgroundAndTheBallsHitThem() {
         Run("call MainMenu OnStartGame", "call GameController CloseTutorial");
@@ -149,5 +143,15 @@ public class PlayTests : Game {
         Assert.Contains("sprite BallIcon5: ball_grey", shown);
         Assert.DoesNotContain("button BuyBall", shown);
         Assert.DoesNotContain("PanelShop", Run("call CanvasShop OnCloseShop"));
+    }
+
+    [Fact]
+    public void ACatWonWithEnoughTreatsIsShownOwnedWithItsNameInMyCats() {
+        Change(s => s.CatTreats[0].TreatCount = 2);
+        Run("call MainMenu OnStartGame", "call GameController OnAddNewBall", "hit Target", "call GameController OnMainMenu", "call MainMenu OnOpenMyCats");
+        Assert.Contains("sprite Cat1: cat1_owned", shown);
+        Assert.Contains("sprite Cat2: cat2_locked", shown);
+        Assert.Contains("text TxtCat1: \"Whiskers\"", shown);
+        Assert.Contains("== scene 1", Run("call MyCats OnBack"));
     }
 }

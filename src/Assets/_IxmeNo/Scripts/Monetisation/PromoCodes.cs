@@ -7,7 +7,7 @@ public class IxmeNoWeb : MonoBehaviour {
     public byte promoVersion;
     public Text txtResult;
 
-    string promo_url = "http://promo.example/api/promo";
+    public string promo_url = "http://promo.example/api/promo";
 
     GameState _gameState = new GameState();
     private CoinCanvasController _ccc;
