@@ -27,6 +27,19 @@ public abstract class Game : IDisposable {
         return shown;
     }
 
+    // what the game logs while the commands run
+    protected string Logged(params string[] commands) {
+        var log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try {
+            Run(commands);
+        } finally {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
     // the saved game as the next start reads it
     protected static GameState Saved() {
         var state = new GameState();

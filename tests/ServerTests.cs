@@ -35,16 +35,9 @@ public class ServerTests : Game {
 
     [Fact]
     public void EventsReachTheAnalyticsAndTheSplashAndLevelStartArePostedToTheServer() {
-        var log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try {
-            Run("call MainMenu OnStartGame", "call CanvasShop OnOpenShop");
-        } finally {
-            Console.SetOut(console);
-        }
-        Assert.Contains("[analytics] StartLevel level=1", log.ToString());
-        Assert.Contains("[analytics] OpenShop", log.ToString());
+        string log = Logged("call MainMenu OnStartGame", "call CanvasShop OnOpenShop");
+        Assert.Contains("[analytics] StartLevel level=1", log);
+        Assert.Contains("[analytics] OpenShop", log);
         Assert.Contains("analytics: action=AnalyticsSplashScreen data= device=Mobile", Printed("AnalyticsGameStart"));
         Assert.Contains("analytics: action=AnalyticsGameStart data=1 device=Mobile", Printed("AnalyticsGameStart"));
     }
@@ -62,6 +55,7 @@ public class ServerTests : Game {
         Assert.Contains("we don't recognise that code", Run("set InputCode BAD", "call Promo OnSubmitCode"));
         Assert.Contains("Please update to the lastest version", Run("set InputCode NEWER", "call Promo OnSubmitCode"));
         Assert.Equal(125, Saved().CurrentCoins);
+        Assert.Contains("[open] http://publisher.example", Logged("call Promo OnGotoWebsite"));
         server.Stop();
         Assert.Contains("Error: unable to process code at this time", Run("set InputCode GOOD", "call Promo OnSubmitCode"));
     }

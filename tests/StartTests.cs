@@ -19,7 +19,7 @@ public class StartTests : Game {
     }
 
     [Fact]
-    public void TheMainMenuTogglesTheTutorialForLaterStartsAndTurnsThePaddle() {
+    public void TheMainMenuTogglesTheTutorialForLaterStartsTurnsThePaddleAndOpensTheScenes() {
         Assert.Contains("text TxtTutorial: \"Disable Tutorial\"", shown);
         Run("call MainMenu OnEnableTutorial");
         Assert.Contains("text TxtTutorial: \"Enable Tutorial\"", Shell.Start());
@@ -27,6 +27,9 @@ public class StartTests : Game {
         Assert.Contains("turned -22.5", Run("release", "touch 180 300"));
         // a touch in the top quarter of the screen does not steer
         Assert.Contains("turned -22.5", Run("release", "touch 700 1200"));
+        Assert.Contains("== scene 3: My cats", Run("call MainMenu OnOpenMyCats"));
+        Assert.Contains("== scene 4: Promo", Run("call MyCats OnBack", "call MainMenu OnPromo"));
+        Assert.Contains("== scene 2: Game", Run("call Promo OnMainMenu", "call MainMenu OnStartGame"));
     }
 
     [Fact]

@@ -56,7 +56,7 @@ namespace UnityEngine {
 
     public enum KeyCode { A, D, LeftArrow, RightArrow, UpArrow, DownArrow }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch {
         public Vector2 position;

@@ -70,9 +70,13 @@ namespace UnityEngine {
                 }
             }
             List<MonoBehaviour> live = Behaviours();
-            live.Where(Alive).ToList().ForEach(b => Call(b, "FixedUpdate"));
+            foreach (MonoBehaviour b in live.Where(Alive)) {
+                Call(b, "FixedUpdate");
+            }
             Resume(r => r.wait is WaitForFixedUpdate);
-            live.Where(Alive).ToList().ForEach(b => Call(b, "Update"));
+            foreach (MonoBehaviour b in live.Where(Alive)) {
+                Call(b, "Update");
+            }
             Resume(r => !(r.wait is WaitForFixedUpdate) && Ready(r));
             Input.EndFrame();
             doomed.ToList().ForEach(Remove);

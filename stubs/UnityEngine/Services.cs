@@ -6,10 +6,10 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine.Purchasing {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-    public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+    public enum ProductType { Consumable }
+    public enum PurchaseProcessingResult { Complete }
+    public enum InitializationFailureReason { PurchasingUnavailable }
+    public enum PurchaseFailureReason { PaymentDeclined }
 
     public interface IExtensionProvider { }
 
@@ -123,7 +123,7 @@ namespace UnityEngine.Advertisements {
 }
 
 namespace UnityEngine.Analytics {
-    public enum AnalyticsResult { Ok, NotInitialized, AnalyticsDisabled, TooManyItems, SizeLimitReached, TooManyRequests, InvalidData, UnsupportedPlatform }
+    public enum AnalyticsResult { Ok, TooManyRequests, InvalidData }
 
     public static class Analytics {
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
