@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using UnityEngine;
 using Xunit;
 
 public class PlayTests : Game {
@@ -41,6 +42,7 @@ public class PlayTests : Game {
                 Run("hit Target");
             }
             Assert.Contains("text TxtCompleted", shown);
+            Assert.Contains("image Background: bg4", shown);
             Assert.Contains("sprite Cat2(Clone): cat2_owned", shown);
         };
         completeTheGame();
@@ -65,6 +67,26 @@ public class PlayTests : Game {
         Assert.Contains("button Retry (disabled)", shown);
         Assert.Contains("text TxtRetry: \"You need lives\"", shown);
         Assert.Equal(0, Saved().CurrentLives);
+        // a life that comes back brings the retry back
+        Run("wait 60");
+        Assert.Contains("button Retry\n", shown);
+        Assert.Contains("text TxtRetry: \"Retry Level\"", shown);
+    }
+
+    [Fact]
+    public void ABallLivesWhileItBouncesAndIsSpentWhenItsBouncesDieDown() {
+        Run("call MainMenu OnStartGame", "call GameController OnAddNewBall");
+        GameObject ball = GameObject.FindGameObjectWithTag("Ball");
+        Action<float[]> fall = heights => {
+            foreach (float y in heights) {
+                ball.transform.position = new Vector3(0, y, 0);
+                Run("wait 0.02");
+            }
+        };
+        fall(new[] { 3f, 0.1f, 0f, 0.1f, 0.5f, 0.9f, 1f, 0.9f, 0.5f, 0.1f, 0f });
+        Assert.True(ball.GetComponent<BallController>().IsAlive);
+        fall(new[] { 0.02f, 0.04f, 0.02f });
+        Assert.False(ball.GetComponent<BallController>().IsAlive);
     }
 
     [Fact]
