@@ -95,7 +95,7 @@ namespace UnityEngine {
         }
 
         static List<MonoBehaviour> Behaviours() {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            return Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
         }
 
         static bool Alive(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
@@ -164,12 +164,11 @@ namespace UnityEngine {
             var copy = new GameObject(original.name + (parent is null ? "(Clone)" : ""), true) { tag = original.tag, activeSelf = original.activeSelf };
             copy.transform.SetParent(parent, false);
             map[original] = copy;
-            foreach (Component c in original.components) {
-                Component k = c is Transform ? copy.transform : (Component)Activator.CreateInstance(c.GetType());
-                if (!(c is Transform)) {
-                    k.gameObject = copy;
-                    copy.components.Add(k);
-                }
+            map[original.transform] = copy.transform;
+            foreach (Component c in original.components.Where(c => !(c is Transform))) {
+                var k = (Component)Activator.CreateInstance(c.GetType());
+                k.gameObject = copy;
+                copy.components.Add(k);
                 map[c] = k;
             }
             original.transform.children.ForEach(child => Clone(child.gameObject, copy.transform, map));
