@@ -1,6 +1,7 @@
 // The game's scenes by build index, built as the Unity editor's scene files would hold them:
 // every field that a script uses is wired, and all art is a blank placeholder sprite.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -9,6 +10,9 @@ public static class Scenes {
     public static string Server {
         get { return Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:5080"; }
     }
+
+    // what the scenes' buttons call, by scene: "SCENE OBJECT METHOD"
+    public static readonly HashSet<string> clicks = new HashSet<string>();
 
     public static void Register() {
         JLabs.Web.WebServices.ServerUrl = Server + "/api/analytics";
@@ -40,10 +44,10 @@ public static class Scenes {
     static void MainMenu() {
         MainCamera();
         MainMenuController menu = Make("MainMenu", null, "GameController").AddComponent<MainMenuController>();
-        menu.txtEnableTutorial = Label("TxtTutorial", "", Press("Tutorial"));
-        Press("Play");
-        Press("MyCats");
-        Press("Promo");
+        menu.txtEnableTutorial = Label("TxtTutorial", "", Press("Tutorial", "MainMenu OnEnableTutorial"));
+        Press("Play", "MainMenu OnStartGame");
+        Press("MyCats", "MainMenu OnOpenMyCats");
+        Press("Promo", "MainMenu OnPromo");
         SignUpController signUp = Make("SignUp").AddComponent<SignUpController>();
         signUp.signupText = Label("TxtFreeCoins", "", signUp.gameObject);
         Art("Paddle", "paddle").gameObject.AddComponent<PaddleController>();
@@ -65,7 +69,7 @@ public static class Scenes {
         game.paddle = Art("Paddle", "paddle").gameObject;
         game.paddle.transform.position = new Vector3(0, -3.5f, 0);
         game.paddle.AddComponent<PaddleController>();
-        game.btnPipe = Press("Pipe").GetComponent<Button>();
+        game.btnPipe = Press("Pipe", "GameController OnAddNewBall").GetComponent<Button>();
         game.btnPipe.transform.position = new Vector3(0, 5, 0);
         Cat("Cat1", 1, "Whiskers", "Cat");
         Cat("Cat2", 2, "Tiger", "Cat");
@@ -73,20 +77,20 @@ public static class Scenes {
 
         // the end of a level: the panel with its buttons, and the level's cat with its fish
         game.panelEndMenu = Make("PanelEndMenu", game.canvas.gameObject);
-        game.btnNextLevel = Press("Next", game.panelEndMenu).GetComponent<Button>();
+        game.btnNextLevel = Press("Next", "GameController OnLoadNextLevel", game.panelEndMenu).GetComponent<Button>();
         Label("TxtNext", "Next Level", game.btnNextLevel.gameObject);
-        game.btnRetryLevel = Press("Retry", game.panelEndMenu).GetComponent<Button>();
+        game.btnRetryLevel = Press("Retry", "GameController OnRetryLevel", game.panelEndMenu).GetComponent<Button>();
         game.txtRetry = Label("TxtRetry", "Retry Level", game.btnRetryLevel.gameObject);
-        game.btnSkipLevel = Press("Skip", game.panelEndMenu).GetComponent<Button>();
+        game.btnSkipLevel = Press("Skip", "GameController OnUse1Skip", game.panelEndMenu).GetComponent<Button>();
         game.txtSkips = Label("TxtSkips", "", game.btnSkipLevel.gameObject);
-        Press("MainMenu", game.panelEndMenu);
+        Press("MainMenu", "GameController OnMainMenu", game.panelEndMenu);
         CatPanelController catPanel = gc.AddComponent<CatPanelController>();
         catPanel.parentPanel = Make("PanelCat", game.canvas.gameObject);
         catPanel.fishText = Label("TxtFish", "", catPanel.parentPanel);
         game.canvasCompletedGame = Make("CanvasCompletedGame").AddComponent<Canvas>();
         Label("TxtCompleted", "You have completed the game!", game.canvasCompletedGame.gameObject);
-        Press("RestartSave", game.canvasCompletedGame.gameObject);
-        Press("RestartErase", game.canvasCompletedGame.gameObject);
+        Press("RestartSave", "GameController OnRestartSave", game.canvasCompletedGame.gameObject);
+        Press("RestartErase", "GameController OnRestartErase", game.canvasCompletedGame.gameObject);
         GameObject fader = Make("CanvasFader", null, "CanvasFader");
         fader.AddComponent<Animator>().events["GameOver"] = "OnNextLevel";
         fader.AddComponent<SceneLoader>();
@@ -99,25 +103,25 @@ public static class Scenes {
         lives.txtLivesReplenishCountdown = Label("TxtCountdown", "", canvasLives);
         Coins();
         CanvasShopController shop = Make("CanvasShop").AddComponent<CanvasShopController>();
-        Press("OpenShop", shop.gameObject);
+        Press("OpenShop", "CanvasShop OnOpenShop", shop.gameObject);
         shop.panelShop = Make("PanelShop", shop.gameObject);
-        shop.btnBuyLife = Press("BuyLife", shop.panelShop).GetComponent<Button>();
+        shop.btnBuyLife = Press("BuyLife", "CanvasShop OnBuy1Life", shop.panelShop).GetComponent<Button>();
         shop.txtBuyLife = Label("TxtBuyLife", "Buy 1 Life", shop.btnBuyLife.gameObject);
-        shop.btnBuyBall = Press("BuyBall", shop.panelShop).GetComponent<Button>();
+        shop.btnBuyBall = Press("BuyBall", "CanvasShop OnBuyExtraBallSlot", shop.panelShop).GetComponent<Button>();
         shop.txtBuyBall = Label("TxtBuyBall", "Buy Ball Slot", shop.btnBuyBall.gameObject);
-        Press("CloseShop", shop.panelShop);
+        Press("CloseShop", "CanvasShop OnCloseShop", shop.panelShop);
         shop.panelShop.SetActive(false);
 
         GameObject canvasIAP = Make("CanvasIAP");
         CanvasIAPController store = canvasIAP.AddComponent<CanvasIAPController>();
-        Press("OpenIAP", canvasIAP);
+        Press("OpenIAP", "CanvasIAP OnOpenIAP", canvasIAP);
         store.panelIAP = Make("PanelIAP", canvasIAP);
-        store.txtBuyCoins1 = Label("TxtBuyCoins1", "", Press("BuyCoins1", store.panelIAP));
-        store.txtBuyCoins2 = Label("TxtBuyCoins2", "", Press("BuyCoins2", store.panelIAP));
-        store.txtBuyCoins3 = Label("TxtBuyCoins3", "", Press("BuyCoins3", store.panelIAP));
-        store.txtWatchAd = Label("TxtWatchAd", "", Press("WatchAd", store.panelIAP));
+        store.txtBuyCoins1 = Label("TxtBuyCoins1", "", Press("BuyCoins1", "CanvasIAP OnBuyCoins1", store.panelIAP));
+        store.txtBuyCoins2 = Label("TxtBuyCoins2", "", Press("BuyCoins2", "CanvasIAP OnBuyCoins2", store.panelIAP));
+        store.txtBuyCoins3 = Label("TxtBuyCoins3", "", Press("BuyCoins3", "CanvasIAP OnBuyCoins3", store.panelIAP));
+        store.txtWatchAd = Label("TxtWatchAd", "", Press("WatchAd", "CanvasIAP OnEarnCoins", store.panelIAP));
         store.debugText = Label("TxtDebug", "", store.panelIAP);
-        Press("CloseIAP", store.panelIAP);
+        Press("CloseIAP", "CanvasIAP OnCloseIAP", store.panelIAP);
         store.panelIAP.SetActive(false);
         canvasIAP.AddComponent<Purchaser>().txtDebug = store.debugText;
         canvasIAP.AddComponent<AdManager>().txtDebug = store.debugText;
@@ -132,8 +136,8 @@ public static class Scenes {
         tutorial.pnlTutorial = Make("PanelTutorial", tutorial.tutorialCanvas);
         tutorial.txtSwipe = Label("TxtSwipe", "Swipe to turn the paddle", tutorial.pnlTutorial);
         tutorial.txtTap = Label("TxtTap", "Tap the pipe to drop a ball", tutorial.pnlTutorial);
-        tutorial.btnClose = Press("Close", tutorial.pnlTutorial).GetComponent<Button>();
-        tutorial.btnDisableTutorial = Press("DisableTutorial", tutorial.pnlTutorial).GetComponent<Button>();
+        tutorial.btnClose = Press("Close", "GameController CloseTutorial", tutorial.pnlTutorial).GetComponent<Button>();
+        tutorial.btnDisableTutorial = Press("DisableTutorial", "GameController OnDisableTutorial", tutorial.pnlTutorial).GetComponent<Button>();
         tutorial.goPaggle = game.paddle;
         tutorial.goPipe = game.btnPipe.gameObject;
         tutorial.swipeInitPosX = 100;
@@ -149,7 +153,7 @@ public static class Scenes {
         MyCatsController myCats = Make("MyCats").AddComponent<MyCatsController>();
         myCats.cats = new[] { Cat("Cat1", 1, "Whiskers"), Cat("Cat2", 2, "Tiger") };
         myCats.catNames = new[] { Label("TxtCat1", "", myCats.cats[0]), Label("TxtCat2", "", myCats.cats[1]) };
-        Press("Back");
+        Press("Back", "MyCats OnBack");
     }
 
     static void Promo() {
@@ -163,9 +167,9 @@ public static class Scenes {
         controller.txtTitle = Label("TxtTitle", "Promo Codes");
         controller.txtTwo = Label("TxtTwo", "Enter your code to earn coins");
         controller.inputCode = Make("InputCode").AddComponent<InputField>();
-        controller.btnSubmit = Press("Submit").GetComponent<Button>();
-        Press("Website");
-        Press("Back");
+        controller.btnSubmit = Press("Submit", "Promo OnSubmitCode").GetComponent<Button>();
+        Press("Website", "Promo OnGotoWebsite");
+        Press("Back", "Promo OnMainMenu");
         Coins();
     }
 
@@ -178,8 +182,8 @@ public static class Scenes {
         editor.objectPrefabs = LevelPrefabs();
         editor.inputField = Make("LevelNumber").AddComponent<InputField>();
         editor.ddlLevel = Make("Levels").AddComponent<Dropdown>();
-        Press("SaveLevel");
-        Press("LoadLevel");
+        Press("SaveLevel", "GameController OnSaveLevel");
+        Press("LoadLevel", "GameController OnLoadLevel");
     }
 
     // what the game and the level editor share of GameController's fields
@@ -275,7 +279,9 @@ public static class Scenes {
         return text;
     }
 
-    static GameObject Press(string name, GameObject parent = null) {
+    // a button with its onClick entry, "OBJECT METHOD", kept for the loaded scene
+    static GameObject Press(string name, string onClick, GameObject parent = null) {
+        clicks.Add(Player.scene + " " + onClick);
         GameObject button = Make(name, parent);
         button.AddComponent<Image>();
         button.AddComponent<Button>();

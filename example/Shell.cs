@@ -70,8 +70,11 @@ public static class Shell {
         return go;
     }
 
-    // a button's or UI event's call: the named public method of a script on the object
+    // a button's call: the named public method of a script on the object, when a button of the loaded scene calls it
     static void Call(GameObject go, string name, string arg) {
+        if (!Scenes.clicks.Contains(Player.scene + " " + go.name + " " + name)) {
+            throw new ArgumentException("no button calls " + go.name + " " + name);
+        }
         foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>()) {
             MethodInfo method = b.GetType().GetMethod(name);
             if (method != null) {

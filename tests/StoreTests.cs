@@ -7,6 +7,7 @@ public class StoreTests : Game {
         Run("call MainMenu OnStartGame", "call CanvasIAP OnOpenIAP");
         Assert.Contains("text TxtBuyCoins2: \"x24\\n£1.20\"", shown);
         Assert.Contains("text TxtCoins: \"x100\"", Run("call CanvasIAP OnBuyCoins2"));
+        Assert.Contains("text TxtCoins: \"x100\"", Run("call CanvasCoins OnBuyCoins3", "screen"));
         UnityPurchasing.PayNextPurchase();
         Assert.Contains("text TxtCoins: \"x124\"", Run("call CanvasIAP OnBuyCoins2"));
         Assert.Contains("text TxtCoins: \"x124\"", Run("call CanvasIAP OnBuyCoins2"));
