@@ -1,4 +1,4 @@
-namespace IxmeNo.Event;
-
-public delegate void LivesIncremented();
-public delegate void CoinsIncremented();
+namespace IxmeNo.Event {
+    public delegate void LivesIncremented();
+    public delegate void CoinsIncremented();
+}
