@@ -91,7 +91,7 @@ public static class Shell {
         if (go.GetComponent<InputField>() is InputField field) {
             field.text = value ?? "";
         } else {
-            Dropdown dropdown = go.GetComponent<Dropdown>();
+            Dropdown dropdown = go.GetComponent<Dropdown>() ?? throw new ArgumentException(go.name + " has no input field or dropdown");
             dropdown.value = dropdown.options.FindIndex(o => o.text == value);
             if (dropdown.value < 0) {
                 throw new ArgumentException(value + " is not a choice");

@@ -114,15 +114,15 @@ public class LevelEditor : MonoBehaviour {
 		num = num.Replace(".txt", string.Empty);
 		inputField.text = num;
 
-		LoadLevel(level);
+		LoadLevel(level, true);
 	}
 
-    //load from resources
-	private void LoadLevel(string levelFileName)
+    //load from resources, or from the saved levels for the editor
+	private void LoadLevel(string levelFileName, bool saved = false)
 	{
         List<LevelGameObject> list = null;
 
-        list = LoadResourceLevel(levelFileName);
+        list = saved ? LoadLevelData(levelFileName) : LoadResourceLevel(levelFileName);
 
         foreach(var obj in list)
         {

@@ -170,7 +170,7 @@ public class GameController : MonoBehaviour {
                     }
                 }
 
-                if (liveCount == 0) {
+                if (liveCount == 0 && !isLevelEditor) {
                     btnNextLevel.gameObject.SetActive(false);
                     _livesManager.DecrementLives();
                     UpdateLives();

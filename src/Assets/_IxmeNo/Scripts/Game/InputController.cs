@@ -85,7 +85,7 @@ public class InputController {
             }
         }
         _ray = Camera.main.ScreenPointToRay(_touchPosition);
-        if (Physics.Raycast(_ray, out _hit, 100)) {
+        if (Input.touchCount > 0 && Physics.Raycast(_ray, out _hit, 100)) {
             if (_hit.collider == collider) {
                 success = true;
             }
