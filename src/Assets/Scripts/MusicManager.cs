@@ -13,12 +13,12 @@ public class MusicManager : MonoBehaviour {
 		AudioSource audioSource = GetComponent<AudioSource>();
 		if (instance != null && instance != this)
 		{
-			var existingMusicManager = instance.GetComponent<AudioSource>();
-			if (existingMusicManager.clip != audioSource.clip)
+			var existingAudioSource = instance.GetComponent<AudioSource>();
+			if (existingAudioSource.clip != audioSource.clip)
 			{
-				existingMusicManager.clip = audioSource.clip;
-				existingMusicManager.volume = audioSource.volume;
-				existingMusicManager.Play();
+				existingAudioSource.clip = audioSource.clip;
+				existingAudioSource.volume = audioSource.volume;
+				existingAudioSource.Play();
 			}
 			Destroy(gameObject);
 		}

@@ -8,7 +8,7 @@ public class CanvasShopController : MonoBehaviour {
     public Button btnBuyLife, btnBuyBall;
     public Text txtBuyLife, txtBuyBall;
 
-    private LivesManager _clc;
+    private LivesManager _livesManager;
     private CoinCanvasController _ccc;
     private GameState _gameState = new GameState();
     private AnalyticsManager _analytics = new AnalyticsManager();
@@ -24,7 +24,7 @@ public class CanvasShopController : MonoBehaviour {
         }
 
         var canvasLives = GameObject.Find("CanvasLives");
-        _clc = canvasLives.GetComponent<LivesManager>();
+        _livesManager = canvasLives.GetComponent<LivesManager>();
 
         var canvasCoins = GameObject.Find("CanvasCoins");
         _ccc = canvasCoins.GetComponent<CoinCanvasController>();
@@ -71,7 +71,7 @@ public class CanvasShopController : MonoBehaviour {
         {
             _analytics.BuyLife();
 
-            _clc.IncrementLives(1);
+            _livesManager.IncrementLives(1);
             _ccc.OnBuy1Life();
         }
     }

@@ -110,8 +110,8 @@ public class AnalyticsManager
 
     public static void PostAction(EPostAction action, string data)
     {
-        var person = JLabs.Web.WebServices.CreatePostData(DeviceType.Mobile, action, data);
+        var form = JLabs.Web.WebServices.CreatePostData(DeviceType.Mobile, action, data);
         var ws = new WebServices();
-        ws.PostDataToServer(person);
+        ws.PostDataToServer(form);
     }
 }
