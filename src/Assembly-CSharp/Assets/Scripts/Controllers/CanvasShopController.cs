@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using IxmeNo.Event;
 
 public class CanvasShopController : MonoBehaviour {
 
@@ -29,7 +28,7 @@ public class CanvasShopController : MonoBehaviour {
         var canvasCoins = GameObject.Find("CanvasCoins");
         _ccc = canvasCoins.GetComponent<CoinCanvasController>();
 
-        _ccc.CoinsIncremented += new CoinsIncremented(OnCanBuyBalls);
+        _ccc.CoinsIncremented += OnCanBuyBalls;
 
         UpdateCosts();
     }

@@ -54,16 +54,14 @@ public class AdManager : MonoBehaviour {
 
                     Advertisement.Show("rewardedVideo", options);
                 }
-                catch(Exception e)
+                catch(Exception)
                 {
-                    var x = e.Message;
                 }
 
             }
         }
-        catch(Exception e)
+        catch(Exception)
         {
-            var x = e.Message;
         }
     }
      

@@ -76,8 +76,7 @@ public class IxmeNoWeb : MonoBehaviour {
                     txtResult.text = "ERROR: Either this game, or this version of the game doesn't support that code. Please update to the lastest version and try again.";
                     txtResult.color = Color.red;
                 }
-            } catch (System.Exception e) {
-                string s = e.Message;
+            } catch (System.Exception) {
                 txtResult.text = "Error: unable to process code at this time, please try again later";
             }
         }
